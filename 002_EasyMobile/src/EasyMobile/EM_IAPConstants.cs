@@ -1,0 +1,7 @@
+namespace EasyMobile
+{
+    public static class EM_IAPConstants
+    {
+        public const string Product_NoAds = "NoAds";
+    }
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Shakes the main camera with new random offsets every frame, fading out over the last quarter.
+/// </summary>
+public class RandomShake : MonoBehaviour
+{
+  public float duration = 0.5f;
+  public float magnitude = 0.1f;
+
+  // For testing
+  public bool test = false;
+  
+  public void PlayShake()
+  { 
+    StopAllCoroutines();
+    StartCoroutine("Shake");
+  }
+
+  void Update()
+  {
+    if (test)
+    {
+      // Unlike the other shakes, this only clears the flag and never plays the shake.
+      test = false;
+    }
+  }
+
+  IEnumerator Shake()
+  {
+    float elapsed = 0.0f;
+
+    Vector3 originalCamPos = Camera.main.transform.position;
+
+    while (elapsed < duration)
+    {   
+      elapsed += Time.deltaTime;        
+
+      float percentComplete = elapsed / duration;         
+      float damper = 1.0f - Mathf.Clamp(4.0f * percentComplete - 3.0f, 0.0f, 1.0f);
+
+      // map value to [-1, 1]
+      float x = Random.value * 2.0f - 1.0f;
+      float y = Random.value * 2.0f - 1.0f;
+
+      x *= magnitude * damper;
+      y *= magnitude * damper;
+
+      // Offsets are around the world origin in x and y; the end of the coroutine restores the
+      // saved position.
+      Camera.main.transform.position = new Vector3(x, y, originalCamPos.z); 
+
+      yield return null;
+    }
+
+    Camera.main.transform.position = originalCamPos;
+  }
+
+}
