@@ -25,6 +25,7 @@ public class TelbetorPromo
 	/// </summary>
 	public static void FetchTelbetorSquare()
 	{
+		TelbetorPromotionAndroid.FetchSquare();
 	}
 
 	/// <summary>
@@ -32,6 +33,7 @@ public class TelbetorPromo
 	/// </summary>
 	public static void ShowTelbetorSquare(float positionX, float positionY)
 	{
+		TelbetorPromotionAndroid.ShowSquare(positionX, positionY);
 	}
 
 	
@@ -40,6 +42,7 @@ public class TelbetorPromo
 	/// </summary>
 	public static void RemoveTelbetorSquare()
 	{
+		TelbetorPromotionAndroid.RemoveSquare();
 	}
 	#endregion
 }

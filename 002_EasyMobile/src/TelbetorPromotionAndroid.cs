@@ -17,6 +17,30 @@ class TelbetorPromotionAndroid
 			jc.CallStatic("showPromotion");
 		}
     }
+
+    public static void FetchSquare()
+    {
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.telbetor.promotion.Unity3d.Unity3dHelper"))
+		{
+			jc.CallStatic("fetchSquare");
+		}
+    }
+
+    public static void ShowSquare(float x, float y)
+    {
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.telbetor.promotion.Unity3d.Unity3dHelper"))
+		{
+			jc.CallStatic("showSquare", x, y);
+		}
+    }
+
+    public static void RemoveSquare()
+    {
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.telbetor.promotion.Unity3d.Unity3dHelper"))
+		{
+			jc.CallStatic("removeSquare");
+		}
+    }
    
 	#endregion
 

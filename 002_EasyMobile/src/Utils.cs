@@ -7,6 +7,7 @@ using System;
 public static class Utils
 {
     private static System.Random rng = new System.Random();
+    public static string ntpServer = "time.windows.com";
 
     /// <summary>
     /// An empty list throws, because Next(0) returns 0 and index 0 is out of range.
@@ -39,7 +40,6 @@ public static class Utils
     public static DateTime GetNetworkTime()
     {
         //default Windows time server
-        const string ntpServer = "time.windows.com";
         // NTP message size - 16 bytes of the digest (RFC 2030)
         var ntpData = new byte[48];
 
