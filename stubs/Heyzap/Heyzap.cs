@@ -7,11 +7,9 @@ namespace Heyzap
     public static class HeyzapAds
     {
         public const int FLAG_NO_OPTIONS = 0;
-        public static string StartedId;
 
         public static void Start(string id, int flags)
         {
-            StartedId = id;
             Engine.Print("[ads] started id=" + id);
         }
 
@@ -20,24 +18,19 @@ namespace Heyzap
 
     public class HZBannerShowOptions
     {
-        public const string POSITION_TOP = "top";
         public const string POSITION_BOTTOM = "bottom";
         public string Position = POSITION_BOTTOM;
     }
 
     public static class HZBannerAd
     {
-        public static bool IsShowing;
-
         public static void ShowWithOptions(HZBannerShowOptions options)
         {
-            IsShowing = true;
             Engine.Print("[ads] banner shown at " + options.Position);
         }
 
         public static void Hide()
         {
-            IsShowing = false;
             Engine.Print("[ads] banner hidden");
         }
     }

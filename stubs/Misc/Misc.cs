@@ -24,8 +24,6 @@ namespace UnityEngine
     {
         static partial void ResetPlugins()
         {
-            Heyzap.HeyzapAds.StartedId = null;
-            Heyzap.HZBannerAd.IsShowing = false;
             Heyzap.HZInterstitialAd.Available = false;
             Heyzap.HZInterstitialAd.ShownCount = 0;
             Heyzap.HZIncentivizedAd.Available = false;
@@ -35,7 +33,6 @@ namespace UnityEngine
             EasyMobile.GameServiceManager.SignedIn = false;
             EasyMobile.GameServiceManager.Scores.Clear();
             EasyMobile.MobileNativeRatingRequest.RequestCount = 0;
-            AndroidTenjin.LastTransaction = AndroidTenjin.LastReceipt = null;
             iOSHapticFeedback.Instance = null;
             AndroidDevice.InstalledPackages = new HashSet<string>();
         }

@@ -13,15 +13,12 @@ public abstract class BaseTenjin : MonoBehaviour
 
 public class AndroidTenjin : BaseTenjin
 {
-    public static string LastTransaction, LastReceipt;
-
     public override void Connect() { Engine.Print("[tenjin] connect key=" + apiKey); }
 
     public override void Transaction(string productId, string currencyCode, int quantity, double unitPrice, string transactionId, string receipt, string signature)
     {
-        LastTransaction = productId + " " + currencyCode + " " + quantity + " " + unitPrice.ToString(CultureInfo.InvariantCulture)
+        string sent = productId + " " + currencyCode + " " + quantity + " " + unitPrice.ToString(CultureInfo.InvariantCulture)
             + (transactionId != null ? " id=" + transactionId : "") + (signature != null ? " signature=" + signature : "");
-        LastReceipt = receipt;
-        Engine.Print("[tenjin] transaction " + LastTransaction);
+        Engine.Print("[tenjin] transaction " + sent);
     }
 }
