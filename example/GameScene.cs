@@ -18,7 +18,6 @@ public static class GameScene
     public static LevelController Level;
     public static ControllerPrototype Prototype;
     public static LineRenderer Line;
-    public static iOSHapticFeedbackExample Haptics;
 
     static readonly string[] Sounds = { "ball_rolling", "collectable_pick", "collectable_plate", "gacha_ball_drop", "gacha_ball_final",
         "gacha_balls_shake", "gacha_coin_take", "jumping_button", "last_chance_effect", "level_up", "lose", "new_table",
@@ -34,9 +33,10 @@ public static class GameScene
         Application.persistentDataPath = dataDir ?? Directory.CreateTempSubdirectory("bowling-").FullName;
         if (seed.HasValue) Random.InitState(seed.Value);
         Utils.ntpServer = TimeServer.Start();
+        Utils.ntpPort = TimeServer.Port;
         SaveLoad.savedGame = new GameState();
         HeyzapController.isNoAds = false;
-        Game = null; Menu = null; Ball = null; Level = null; Prototype = null; Line = null; Haptics = null;
+        Game = null; Menu = null; Ball = null; Level = null; Prototype = null; Line = null;
         Root = new GameObject(scene).transform;
         Root.gameObject.SetActive(false);
         MainCamera = Cam("Main Camera", true);
@@ -326,6 +326,7 @@ public static class GameScene
         Button giftButton = Btn("GiftButton", main, R(490, 20, 130, 100), () => gift.GetGift("gift"), typeof(Animator), typeof(JumpingButton));
         Button giftTimerButton = Btn("GiftTimerButton", main, R(490, 20, 130, 100), null);
         bbm.giftButton = gift.giftButton = giftButton.gameObject;
+        giftButton.GetComponent<Animator>().AddHidingEnd("Hide", 0.2f);
         bbm.giftTimerButton = giftTimerButton.gameObject;
         bbm.timerText = Label("TimerText", giftTimerButton.transform);
         Button sound = Btn("SoundButton", main, R(20, 1030, 90, 90), audio.SetIsSoundOn);
@@ -526,6 +527,6 @@ public static class GameScene
 
     static void BuildHaptics()
     {
-        Haptics = C<iOSHapticFeedbackExample>("HapticsExample");
+        C<iOSHapticFeedbackExample>("HapticsExample");
     }
 }

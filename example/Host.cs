@@ -78,6 +78,7 @@ public static class Host
         int dot = target.IndexOf('.');
         if (dot < 1) throw new ArgumentException("press needs Target.Method");
         string name = target.Substring(0, dot), method = target.Substring(dot + 1);
+        if (method == "RemoveAds") throw new ArgumentException("RemoveAds is refused: only a paid purchase or its restore removes ads (Billing.PurchasePressed, Billing.RestorePressed)");
         Component[] comps = Engine.AllObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>()).ToArray();
         Component c = comps.FirstOrDefault(x => IsType(x.GetType(), name))
             ?? comps.FirstOrDefault(x => x.gameObject.name == name && Find(x, method, arg) != null);

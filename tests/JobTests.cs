@@ -131,8 +131,11 @@ public class JobTests
         Do("click 555,70", "wait 2");
         Assert.Equal(before + 200, SaveLoad.savedGame.collected);
         Assert.True(SaveLoad.savedGame.wasFirstGift);
-        Do("wait 1");
+        Do("wait 1", "click 555,70", "wait 2");
+        Assert.Equal(before + 200, SaveLoad.savedGame.collected);
         Assert.Equal("00:02:5", bbm.timerText.text.Substring(0, 7));
+        Do("press BigButtonManager.ChooseButtons false");
+        Assert.True(bbm.giftTimerButton.activeSelf);
     }
 
     [Fact]

@@ -60,6 +60,19 @@ public class RuleTests
     }
 
     [Fact]
+    public void DeclinedContinueChoosesTheLoseButtonsOnceWithThePlayCounted()
+    {
+        LoadToMain();
+        SaveLoad.savedGame.playCount = 41;
+        Do(MissSwipe);
+        Juice.Score = 6;
+        Do("wait 4", "press GameController.NoContinue", "wait 1");
+        Assert.True(GameScene.Menu.losePanel.activeSelf);
+        Assert.Equal(42, SaveLoad.savedGame.playCount);
+        Assert.Equal(1, Count("[rating] native rating dialog shown"));
+    }
+
+    [Fact]
     public void DailyCheckRewardsFirstLaunchAndTheNextDayOnly()
     {
         Load();

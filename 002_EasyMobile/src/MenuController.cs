@@ -42,7 +42,8 @@ public class MenuController : MonoBehaviour
     public void ShowLosePanel()
     {
         ShowPanel(losePanel);
-        FindObjectOfType<BigButtonManager>().ChooseButtons(true);
+        // A declined continue shows this panel before FinalLose shows it again with the play counted.
+        if (prevPanel != continuePanel) FindObjectOfType<BigButtonManager>().ChooseButtons(true);
     }
 
     public void ShowContinuePanel() { ShowPanel(continuePanel); }

@@ -8,6 +8,7 @@ public static class Utils
 {
     private static System.Random rng = new System.Random();
     public static string ntpServer = "time.windows.com";
+    public static int ntpPort = 123;
 
     /// <summary>
     /// An empty list throws, because Next(0) returns 0 and index 0 is out of range.
@@ -50,7 +51,7 @@ public static class Utils
         var addresses = Dns.GetHostEntry(ntpServer).AddressList;
 
         //The UDP port number assigned to NTP is 123
-        var ipEndPoint = new IPEndPoint(addresses[0], 123);
+        var ipEndPoint = new IPEndPoint(addresses[0], ntpPort);
         //NTP uses UDP
 
         using (var socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))

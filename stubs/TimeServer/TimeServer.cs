@@ -1,4 +1,4 @@
-// Stand-in for an internet time server: small working replacement, an NTP responder on UDP 127.0.0.1:123.
+// Stand-in for an internet time server: small working replacement, an NTP responder on UDP 127.0.0.1, on a free port.
 using System;
 using System.Buffers.Binary;
 using System.Net;
@@ -10,6 +10,7 @@ public static class TimeServer
 {
     static Thread thread;
     static readonly object gate = new object();
+    public static int Port;
 
     public static string Start()
     {
@@ -17,7 +18,8 @@ public static class TimeServer
         {
             if (thread == null)
             {
-                var socket = new UdpClient(new IPEndPoint(IPAddress.Loopback, 123));
+                var socket = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+                Port = ((IPEndPoint)socket.Client.LocalEndPoint).Port;
                 thread = new Thread(() => Serve(socket)) { IsBackground = true, Name = "TimeServer" };
                 thread.Start();
             }

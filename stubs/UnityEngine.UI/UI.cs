@@ -10,7 +10,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
     }
 }
@@ -49,10 +48,9 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        float v, min, max = 1;
-        public float minValue { get => min; set { min = value; this.value = v; } }
+        float v, max = 1;
         public float maxValue { get => max; set { max = value; this.value = v; } }
-        public float value { get => v; set => v = Mathf.Clamp(value, min, max); }
+        public float value { get => v; set => v = Mathf.Clamp(value, 0, max); }
     }
 
     public class Scrollbar : Selectable

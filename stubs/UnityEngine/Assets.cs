@@ -30,7 +30,6 @@ namespace UnityEngine
 
     public class RangeAttribute : Attribute { public float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
     public class HideInInspectorAttribute : Attribute { }
-    public class SerializeFieldAttribute : Attribute { }
     public class SpaceAttribute : Attribute { public float height; public SpaceAttribute() { height = 8; } public SpaceAttribute(float height) { this.height = height; } }
     public class HeaderAttribute : Attribute { public string header; public HeaderAttribute(string header) { this.header = header; } }
 
@@ -62,8 +61,6 @@ namespace UnityEngine
         public Vector3[] positions = new Vector3[0];
         public int positionCount { get => positions.Length; set => Array.Resize(ref positions, Math.Max(0, value)); }
         public void SetPositions(Vector3[] p) => Array.Copy(p, positions, Math.Min(p.Length, positions.Length));
-        public void SetPosition(int i, Vector3 p) => positions[i] = p;
-        public Vector3 GetPosition(int i) => positions[i];
     }
 
     public class Material : Object
@@ -105,7 +102,7 @@ namespace UnityEngine
     public class CanvasGroup : Component
     {
         public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
+        public bool interactable = true;
     }
 
     public class AudioClip : Object

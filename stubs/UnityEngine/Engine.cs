@@ -40,7 +40,7 @@ namespace UnityEngine
             Time.time = Time.frameDelta = Time.unscaledDeltaTime = 0; Time.frameCount = 0; Time.inFixed = false;
             Time.timeScale = 1; Time.fixedDeltaTime = 0.02f; fixedAcc = 0; fixedSteps = 0;
             pointer = Vector3.zero; pressed = wasPressed = false;
-            Input.mousePosition = Vector3.zero; Input.down = Input.up = Input.held = false;
+            Input.mousePosition = Vector3.zero; Input.down = Input.up = false;
             Screen.width = 640; Screen.height = 1136; Screen.dpi = 326;
             Application.internetReachability = NetworkReachability.NotReachable;
             AudioListener.pause = false; AudioListener.volume = 1;
@@ -61,7 +61,7 @@ namespace UnityEngine
             Time.frameDelta = FrameTime * Time.timeScale;
             Time.time += Time.frameDelta;
             Input.mousePosition = pointer;
-            Input.down = pressed && !wasPressed; Input.up = !pressed && wasPressed; Input.held = pressed;
+            Input.down = pressed && !wasPressed; Input.up = !pressed && wasPressed;
             wasPressed = pressed;
             foreach (var b in behaviours.ToArray())
                 if (b.on && !b.started) { b.started = true; Call(b, "Start"); }
@@ -90,7 +90,9 @@ namespace UnityEngine
             {
                 if (Time.time < e.at) continue;
                 animEvents.Remove(e);
-                if (!e.a.destroyed && e.a.epoch == e.epoch) e.a.gameObject.SendMessage(e.method);
+                if (e.a.destroyed || e.a.epoch != e.epoch) continue;
+                if (e.method == null) e.a.gameObject.SetActive(false); // a hiding clip's end
+                else e.a.gameObject.SendMessage(e.method);
             }
             Broadcast("OnGUI");
             Resume(c => c.kind == Coroutine.EndOfFrame && c.ready <= Time.frameCount);

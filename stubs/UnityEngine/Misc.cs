@@ -20,11 +20,10 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static bool down, up, held;
+        internal static bool down, up;
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetMouseButton(int button) => button == 0 && held;
     }
 
     public class Camera : Behaviour
@@ -94,8 +93,6 @@ namespace UnityEngine
     {
         public static Logger logger { get; } = new Logger();
         public static void Log(object message) { if (logger.logEnabled) Engine.Print("[log] " + message); }
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Log(message);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 
@@ -103,6 +100,7 @@ namespace UnityEngine
     {
         internal int epoch;
         readonly Dictionary<string, List<(float, string)>> events = new Dictionary<string, List<(float, string)>>();
+        readonly Dictionary<string, float> hidingEnds = new Dictionary<string, float>();
         public float speed = 1;
         public List<string> Triggers = new List<string>();
 
@@ -111,6 +109,7 @@ namespace UnityEngine
             Triggers.Add(name);
             if (isActiveAndEnabled && events.TryGetValue(name, out var list))
                 foreach (var (seconds, method) in list) Engine.AnimationEvent(this, seconds, method);
+            if (isActiveAndEnabled && hidingEnds.TryGetValue(name, out float end)) Engine.AnimationEvent(this, end, null);
         }
 
         public void ResetTrigger(string name) { }
@@ -120,6 +119,9 @@ namespace UnityEngine
             if (!events.TryGetValue(trigger, out var l)) events[trigger] = l = new List<(float, string)>();
             l.AddRange(list);
         }
+
+        // A clip that ends with its object out of reach, as a clip that animates it away does; activating it again shows it.
+        public void AddHidingEnd(string trigger, float seconds) => hidingEnds[trigger] = seconds;
 
         // Disabling or deactivating restarts the animator, dropping its pending events.
         void OnDisable() => epoch++;

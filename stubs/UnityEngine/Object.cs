@@ -170,13 +170,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            if (includeInactive || activeInHierarchy) { var c = GetComponent<T>(); if (c != null) return c; }
-            foreach (var t in transform.children) { var c = t.gameObject.GetComponentInChildren<T>(includeInactive); if (c != null) return c; }
-            return default;
-        }
-
         public static GameObject Find(string name) => Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
         public void SendMessage(string methodName, object value = null)
@@ -194,7 +187,6 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 

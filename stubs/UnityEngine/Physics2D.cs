@@ -51,7 +51,6 @@ namespace UnityEngine
         public Rigidbody2D rigidbody;
         public Transform transform;
         public ContactPoint2D[] contacts;
-        public ContactPoint2D GetContact(int index) => contacts[index];
     }
 
     static class Physics2D
