@@ -285,6 +285,7 @@ public static class GameScene
         NativeShare share = C<NativeShare>("NativeShare");
         share.gameName = "Bowling";
         share.androidLinkToShare = "https://play.google.com/store/apps/details?id=" + Application.identifier;
+        share.iosLinkToShare = "https://apps.apple.com/app/id" + openUrl.iOSAppID;
         share.scoreText = Label("ShareScore", sv);
         share.ScreenshotCamera = shotCam;
         share.previewScreenshotObj = Off(Rend("ScreenshotPreview", share.transform, "preview").gameObject);

@@ -54,6 +54,9 @@ public class JobTests
         Assert.True(GameScene.Menu.losePanel.activeSelf);
         Assert.Equal("1", GameScene.Menu.scoreTextes[0].text);
         Assert.Equal(1, SaveLoad.savedGame.playCount);
+        GameScene.Level.PlacePin(new Vector3(1, 2, 0));
+        GameScene.Level.pinsInCurrentTurn.Last().GetComponent<Rigidbody2D>().velocity = Vector2.up;
+        Assert.True(GameScene.Level.MovingPinsOnFieldAfterHit());
         GameScene.Quit();
         SaveLoad.savedGame = new GameState();
         SaveLoad.Load();
@@ -88,7 +91,31 @@ public class JobTests
         Do(StraightSwipe, "wait 2");
         Assert.Equal(before + 1, SaveLoad.savedGame.collected);
         Assert.Equal((before + 1).ToString(), GameScene.Menu.collectedTextes[0].text);
+        // A star told to disappear twice, then reused from the pool, stays on the field.
+        CollectableController star = PlaceStar(new Vector3(1, 2, -1));
+        star.Disappear();
+        Do("wait 0.1");
+        star.Disappear();
+        Do("wait 0.1");
+        Assert.Same(star, PlaceStar(new Vector3(-1, 2, -1)));
+        Do("wait 0.2");
+        Assert.True(star.gameObject.activeSelf);
+        // A taken star, put back and reused before its delayed return, stays on the field.
+        star.Taken();
+        Do("wait 0.7");
+        star.Disappear();
+        Do("wait 0.2");
+        Assert.Same(star, PlaceStar(new Vector3(1, 2, -1)));
+        Do("wait 1");
+        Assert.True(star.gameObject.activeSelf);
         NoErrors();
+    }
+
+    static CollectableController PlaceStar(Vector3 position)
+    {
+        GameScene.Level.PlaceCollectable(position);
+        return Engine.AllObjects.Where(g => g.activeSelf && g.transform.position == position)
+            .Select(g => g.GetComponent<CollectableController>()).First(c => c != null);
     }
 
     [Fact]
@@ -152,6 +179,8 @@ public class JobTests
         Do("press Ball7.Pressed");
         Assert.Contains("Deny", Find<StoreItem>("Ball7").transform.Find("Lock").GetComponent<Animator>().Triggers);
         Assert.Equal(0, SaveLoad.savedGame.ballStyles[7]);
+        Do("press Ball2.Pressed", "press Ball2.Pressed", "wait 1");
+        Assert.Equal(new[] { 1, 1, 2 }, SaveLoad.savedGame.ballStyles.Take(3));
     }
 
     [Fact]
@@ -242,6 +271,10 @@ public class JobTests
         Assert.False(share.previewScreenshotObj.activeSelf);
         share.Share("my text", "/tmp/shot.png", "");
         Assert.True(Printed("started activity") && Printed("android.intent.action.SEND") && Printed("my text"));
+        Load(platform: RuntimePlatform.IPhonePlayer);
+        share = Find<NativeShare>();
+        Do("press NativeShare.ShareButtonPressed", "wait 1");
+        Assert.True(Printed(share.iosLinkToShare) && !Printed(share.androidLinkToShare));
     }
 
     [Fact]
@@ -255,6 +288,9 @@ public class JobTests
         SaveLoad.savedGame.playCount = 41;
         Find<BigButtonManager>().ChooseAgressiveInvasion();
         Assert.Equal(1, MobileNativeRatingRequest.RequestCount);
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Do("press OpenURL.OpenRateApp");
+        Assert.True(Printed("[url] opened itms-apps://itunes.apple.com/app/id" + Find<OpenURL>().iOSAppID));
     }
 
     [Fact]
@@ -310,12 +346,16 @@ public class JobTests
     {
         LoadToMain();
         Transform cam = Camera.main.transform;
+        cam.position = new Vector3(1, 2, -10);
         Vector3 start = cam.position;
         foreach (MonoBehaviour shake in new MonoBehaviour[] { Find<PerlinShake>(), Find<PeriodicShake>(), Find<RandomShake>() })
         {
             shake.GetType().GetMethod("PlayShake").Invoke(shake, null);
             Do("wait 0.1");
             Assert.NotEqual(start, cam.position);
+            Assert.True(Vector3.Distance(start, cam.position) < 0.5f);
+            // Played again before the first shake ends: the camera still comes back to the start.
+            shake.GetType().GetMethod("PlayShake").Invoke(shake, null);
             Do("wait 1");
             Assert.Equal(start, cam.position);
         }

@@ -11,9 +11,11 @@ static class TestScene
     public const string StraightSwipe = "swipe 320,227 320,280 320,340 320,400 320,460 320,520 320,580";
     public const string MissSwipe = "swipe 320,227 400,260 480,300 560,330 620,360";
 
-    public static string Load(string scene = "game", int width = 640, int height = 1136, bool online = false, string data = null)
+    public static string Load(string scene = "game", int width = 640, int height = 1136, bool online = false, string data = null,
+        RuntimePlatform platform = RuntimePlatform.Android)
     {
         data = data ?? Directory.CreateTempSubdirectory("bowling-test-").FullName;
+        Application.platform = platform;
         GameScene.Load(scene, width, height, online, data, 7);
         return data;
     }

@@ -183,7 +183,7 @@ public class BowlingBallMoveController: MonoBehaviour
       Vector3 p = swipeInWorldCoords[i];
       Vector3 dev = Vector3.Cross(p - first, p - last);
       float distance = dev.magnitude / (last - first).magnitude;
-      if (distance > Mathf.Abs(result.deviation))
+      if (distance * CurveStrengthCoeff > Mathf.Abs(result.deviation))
       {
         result.deviation = distance * CurveStrengthCoeff;        
         result.deviation *= dev.z > 0.0f ? 1 : -1;
@@ -221,9 +221,9 @@ public class BowlingBallMoveController: MonoBehaviour
     float minTime = 0.2f;
     float maxTime = 1.5f;
 
-    // Short swipes reach further: time 0.2 gives norm of about 0.15 and a distance near 6.8, while
-    // 1.5 gives norm of about 1.15 and a distance below 3.
-    float norm = Mathf.Clamp(parametres.time, minTime, maxTime) / (maxTime - minTime);
+    // Short swipes reach further: time 0.2 or less gives norm 0 and the maximal distance 7.5, while
+    // 1.5 gives norm 1 and the minimal distance 3.
+    float norm = (Mathf.Clamp(parametres.time, minTime, maxTime) - minTime) / (maxTime - minTime);
 
     float distToEndpoint = Mathf.Lerp (minimalDist, maximalDist, 1 - norm); 
     Vector3 b = start + (parametres.direction * distToEndpoint);
@@ -314,18 +314,18 @@ public class BowlingBallMoveController: MonoBehaviour
 
   private void MoveBallWithPhisicsAndBezier(Vector3[] _bezierPath)
   {
-    IsBallRolling = true;
     IsAcceptingSwipes = false;
 
     LTBezierPath path = new LTBezierPath(_bezierPath); 
 
-    // A path of zero length starts no coroutine and turns swipes back on, but IsBallRolling is
-    // already true at this point.
+    // A path of zero length starts no coroutine and no turn, and turns swipes back on.
     if (Mathf.Approximately(path.distance, 0.0f))
     {
       IsAcceptingSwipes = true;
       return;
     }
+
+    IsBallRolling = true;
 
     StartCoroutine("AddForcesOnBezier", path);
   }

@@ -40,14 +40,14 @@ public class CollectableController : MonoBehaviour
         // Guards against returning the same object to the pool twice while a shrink is pending.
         if (isDisappeared) return;
 
+        isDisappeared = true;
+
         LeanTween.scale(visual, Vector3.one * scaleBeforeDisappear, .15f)
             .setOnComplete(() =>
             {
                 Reset();
 
                 game.level.collectablesPool.ReturnToPool(gameObject);
-
-                isDisappeared = true;
             });
     }
 
@@ -102,7 +102,7 @@ public class CollectableController : MonoBehaviour
 
                 // The delay lets the plus-one animation and particles finish before the object is
                 // recycled.
-                LeanTween.delayedCall(.8f, () =>
+                LeanTween.delayedCall(gameObject, .8f, () =>
                 {
                     Reset();
 

@@ -112,7 +112,7 @@ public class GameController : MonoBehaviour
             }
             else
             {
-                menu.loseProgressBarFiller.fillAmount = time / Time.timeScale;
+                menu.loseProgressBarFiller.fillAmount = time;
 
             }
 

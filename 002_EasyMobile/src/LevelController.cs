@@ -611,13 +611,12 @@ public class LevelController : MonoBehaviour {
 	}
 	public bool MovingPinsOnFieldAfterHit(){
 		foreach(GameObject pin in pinsInCurrentTurn){
-			// Only the first pin found inside the field decides the answer; later pins are not
-			// checked once one is found.
+			// Every pin inside the field is checked; the first one found moving decides the answer.
 			if(IsOnField(pin.transform.position, Vector3.zero)){
 				Vector2 v = pin.GetComponent<Rigidbody2D>().velocity;
 				// Any nonzero velocity counts as moving, with no threshold, so tiny residual drift
 				// keeps this true.
-				return v.magnitude > 0;
+				if(v.magnitude > 0) return true;
 			}
 		}
 		return false;

@@ -29,8 +29,7 @@ public class NativeShare : MonoBehaviour
 
     void Start()
     {
-        // The iOS link is never assigned here, so shares always carry the Android link.
-        LinkToShare = androidLinkToShare;
+        LinkToShare = Application.platform == RuntimePlatform.IPhonePlayer ? iosLinkToShare : androidLinkToShare;
     }
 
     //use this function on share button
@@ -89,6 +88,7 @@ public class NativeShare : MonoBehaviour
         rt.antiAliasing = 2;
 		RenderTexture.active = rt;
 		ScreenshotCamera.targetTexture = rt;
+		if (shot != null) Destroy(shot);
 		shot = new Texture2D(size, size, TextureFormat.RGB24, false); //RGB24
 
         ScreenshotCamera.Render();

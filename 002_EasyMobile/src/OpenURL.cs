@@ -47,7 +47,14 @@ public class OpenURL : MonoBehaviour
 
 	public void OpenRateApp()
 	{
-		Application.OpenURL("market://details?id=" + Application.identifier);
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			Application.OpenURL("itms-apps://itunes.apple.com/app/id" + iOSAppID);
+		}
+		else
+		{
+			Application.OpenURL("market://details?id=" + Application.identifier);
+		}
         // Marks the game rated as soon as the store opens, whether or not a rating was left.
         SaveLoad.savedGame.rated = true;
 	}

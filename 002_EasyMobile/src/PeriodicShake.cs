@@ -14,10 +14,14 @@ public class PeriodicShake : MonoBehaviour
   // For testing
   public bool test = false;
 
+  private bool isShaking = false;
+  private Vector3 originalCamPos;
+
   public void PlayShake()
   {
-    // Cuts off any running shake; the new one then takes the current, possibly shifted, position
-    // as its base.
+    // Cuts off any running shake and puts the camera back first, so the new one starts from the
+    // same position.
+    if (isShaking) Camera.main.transform.position = originalCamPos;
     StopAllCoroutines();
     StartCoroutine("Shake");
   }
@@ -37,7 +41,8 @@ public class PeriodicShake : MonoBehaviour
     float randomStartX = Random.Range(-1000.0f, 1000.0f);
     float randomStartY = Random.Range(-1000.0f, 1000.0f);
 
-    Vector3 originalCamPos = Camera.main.transform.position;
+    originalCamPos = Camera.main.transform.position;
+    isShaking = true;
 
     while (elapsed < duration)
     {   
@@ -53,12 +58,13 @@ public class PeriodicShake : MonoBehaviour
 
       x *= magnitude * damper;
       y *= magnitude * damper;
-      // Moves around the world origin rather than the starting x,y, and only z is kept.
-      Camera.main.transform.position = new Vector3(x, y, originalCamPos.z); 
+      // Moves around the starting position.
+      Camera.main.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z); 
 
       yield return null;
     }
 
     Camera.main.transform.position = originalCamPos;
+    isShaking = false;
   }
 }

@@ -16,8 +16,17 @@ public class PerlinShake : MonoBehaviour
   public Transform target;
   public bool test = false;
 
+  private bool isShaking = false;
+  private Vector3 originalCamPos;
+  private Quaternion originalRotation;
+
   public void PlayShake()
   {
+    if (isShaking)
+    {
+      target.position = originalCamPos;
+      target.rotation = originalRotation;
+    }
     StopAllCoroutines();
     StartCoroutine("Shake");
   }
@@ -35,7 +44,9 @@ public class PerlinShake : MonoBehaviour
     float elapsed = 0.0f;
 
     // target must be set in the Inspector; every use below needs it.
-    Vector3 originalCamPos = target.position;
+    originalCamPos = target.position;
+    originalRotation = target.rotation;
+    isShaking = true;
 
     float randomStart = Random.Range(-1000.0f, 1000.0f);
 
@@ -58,15 +69,16 @@ public class PerlinShake : MonoBehaviour
       y *= magnitude * damper;
       z *= magnitude * damper;
 
-      target.position = new Vector3(x, y, originalCamPos.z);
-      // Each frame adds to the spin, so the angle builds up until it is set back to identity at
-      // the end.
-      target.RotateAround(Vector3.zero, Vector3.forward, z*10);
+      target.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
+      // Each frame adds to the spin about the target itself, so the angle builds up until it is
+      // set back to the saved rotation at the end.
+      target.RotateAround(target.position, Vector3.forward, z*10);
 
       yield return null;
     }
 
     target.position = originalCamPos;
-    target.rotation = Quaternion.identity;
+    target.rotation = originalRotation;
+    isShaking = false;
   }
 }

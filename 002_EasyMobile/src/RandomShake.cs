@@ -11,9 +11,13 @@ public class RandomShake : MonoBehaviour
 
   // For testing
   public bool test = false;
+
+  private bool isShaking = false;
+  private Vector3 originalCamPos;
   
   public void PlayShake()
   { 
+    if (isShaking) Camera.main.transform.position = originalCamPos;
     StopAllCoroutines();
     StartCoroutine("Shake");
   }
@@ -22,8 +26,8 @@ public class RandomShake : MonoBehaviour
   {
     if (test)
     {
-      // Unlike the other shakes, this only clears the flag and never plays the shake.
       test = false;
+      PlayShake();
     }
   }
 
@@ -31,7 +35,8 @@ public class RandomShake : MonoBehaviour
   {
     float elapsed = 0.0f;
 
-    Vector3 originalCamPos = Camera.main.transform.position;
+    originalCamPos = Camera.main.transform.position;
+    isShaking = true;
 
     while (elapsed < duration)
     {   
@@ -47,14 +52,14 @@ public class RandomShake : MonoBehaviour
       x *= magnitude * damper;
       y *= magnitude * damper;
 
-      // Offsets are around the world origin in x and y; the end of the coroutine restores the
-      // saved position.
-      Camera.main.transform.position = new Vector3(x, y, originalCamPos.z); 
+      // Offsets are around the saved position in x and y; the end of the coroutine restores it.
+      Camera.main.transform.position = new Vector3(originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z); 
 
       yield return null;
     }
 
     Camera.main.transform.position = originalCamPos;
+    isShaking = false;
   }
 
 }

@@ -43,8 +43,14 @@ public static class SaveLoad {
             // SerializationException out of Load.
             bf.Binder = new GameStateBinder();
             FileStream file = File.Open(Application.persistentDataPath + saveFileName, FileMode.Open);
-            savedGame = (GameState)bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                savedGame = (GameState)bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
             
         }
         else

@@ -115,10 +115,10 @@ public class StoreItem : MonoBehaviour {
         // entry is changed.
         index = FindObjectOfType<BallView>().ballStyles.IndexOf(this);
         Debug.Log(SaveLoad.savedGame.ballStyles.Length + " -- " + index);
-        // The new item is set to 2 before the old one is set to 1. Pressed never calls Choose for
-        // the ball already at 2, so the indices differ and exactly one 2 remains.
-        SaveLoad.savedGame.ballStyles[index] = 2;
+        // The old item is set to 1 before the new one is set to 2, so exactly one 2 remains even
+        // when a second delayed Choose comes for the ball already chosen.
         SaveLoad.savedGame.ballStyles[SaveLoad.savedGame.currentBallStyle] = 1;
+        SaveLoad.savedGame.ballStyles[index] = 2;
         SaveLoad.savedGame.currentBallStyle = index;
         // The save data is updated first so the view refresh reads the new state.
         FindObjectOfType<BallView>().UpdateBallStyles();

@@ -11,6 +11,8 @@ public static class LeanTween
 
     public static LTDescr delayedCall(float delay, Action onComplete) { return Add(new LTDescr { time = delay, onComplete = onComplete }); }
 
+    public static LTDescr delayedCall(GameObject go, float delay, Action onComplete) { return Add(new LTDescr { go = go, time = delay, onComplete = onComplete }); }
+
     public static LTDescr value(float from, float to, float time) { return Add(new LTDescr { kind = LTDescr.Value, from = from, to = to, time = time }); }
 
     public static LTDescr scale(GameObject go, Vector3 to, float time) { return Add(new LTDescr { kind = LTDescr.Scale, go = go, toV = to, time = time }); }
