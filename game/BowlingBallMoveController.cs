@@ -11,10 +11,10 @@ public class BowlingBallMoveController: MonoBehaviour
   public SwipeTrail swipeTrail;
   public Animator ballHighlight;
   
-  private bool isAccepringSwipes = false;
+  private bool isAcceptingSwipes = false;
   public bool IsAcceptingSwipes { 
-    get { return isAccepringSwipes; } 
-    set { isAccepringSwipes = value; } 
+    get { return isAcceptingSwipes; } 
+    set { isAcceptingSwipes = value; } 
   }
 
   private bool isBallRolling = false;
@@ -98,7 +98,7 @@ public class BowlingBallMoveController: MonoBehaviour
       if (isSwiping)
       {
         // Collects the points while the swipe lasts; EndSwipe uses them at release.
-        SaveCuttentTouchPosition();
+        SaveCurrentTouchPosition();
         swipeTrail.UpdateTrail ();
       }
 
@@ -115,7 +115,7 @@ public class BowlingBallMoveController: MonoBehaviour
       this.GetComponent<Rigidbody2D>().velocity = lastVelocity;
   }
 
-  private void SaveCuttentTouchPosition()
+  private void SaveCurrentTouchPosition()
   {
       swipeInScreenCoords.Add(Input.mousePosition);
   }
@@ -133,7 +133,7 @@ public class BowlingBallMoveController: MonoBehaviour
   {
     swipeTrail.StopSwiping ();
     ballHighlight.SetTrigger ("HighlightOut");
-    // considering only cases when IsAccepringSwipes == true
+    // considering only cases when IsAcceptingSwipes == true
     if (!IsAcceptingSwipes)
       return;
 
@@ -154,7 +154,7 @@ public class BowlingBallMoveController: MonoBehaviour
     ballController.Speed = SetBallSpeedFromSwipeSpeed(swipeParams);
 
     // release the ball
-    MoveBallWithPhisicsAndBezier(path);
+    MoveBallWithPhysicsAndBezier(path);
     AudioController.instance.PlaySound ("ball_rolling");
   }
 
@@ -281,7 +281,7 @@ public class BowlingBallMoveController: MonoBehaviour
     // keeping ball positions on a path
     List <Vector3> ballPositionsOnCurve = new List<Vector3>();
 
-    float curveLenth = 0.0f;
+    float curveLength = 0.0f;
 
     LeanTween.move (ball, _bezierPath, time)
       .setOrientToPath2d(true)
@@ -290,13 +290,13 @@ public class BowlingBallMoveController: MonoBehaviour
     })
       .setOnComplete(() => { 
 
-      curveLenth = 0.0f;
+      curveLength = 0.0f;
       for (int i = 0; i < ballPositionsOnCurve.Count-1; i++)
-        curveLenth += Vector3.Distance(ballPositionsOnCurve[i], ballPositionsOnCurve[i+1]);
+        curveLength += Vector3.Distance(ballPositionsOnCurve[i], ballPositionsOnCurve[i+1]);
 
       // After the curve, the ball keeps going in the direction of its last step for the same
       // length as the curve.
-      Vector3 target = ball.transform.position + (ballPositionsOnCurve[ballPositionsOnCurve.Count - 1] - ballPositionsOnCurve[ballPositionsOnCurve.Count - 2]).normalized * curveLenth;
+      Vector3 target = ball.transform.position + (ballPositionsOnCurve[ballPositionsOnCurve.Count - 1] - ballPositionsOnCurve[ballPositionsOnCurve.Count - 2]).normalized * curveLength;
       LeanTween.move (ball, target, 1.0f);
     });
   }
@@ -312,7 +312,7 @@ public class BowlingBallMoveController: MonoBehaviour
       return 1.3f;
   }
 
-  private void MoveBallWithPhisicsAndBezier(Vector3[] _bezierPath)
+  private void MoveBallWithPhysicsAndBezier(Vector3[] _bezierPath)
   {
     IsAcceptingSwipes = false;
 

@@ -31,12 +31,12 @@ public class ControllerPrototype : MonoBehaviour {
 			BeginSwipe();	
 		// Samples are taken every frame while the button is held, including the press frame.
 		if (isSwiping)
-			SaveCuttentTouchPosition();
+			SaveCurrentTouchPosition();
 		if (Input.GetMouseButtonUp(0))
 			EndSwipe();	
 	}
 
-	void SaveCuttentTouchPosition()
+	void SaveCurrentTouchPosition()
 	{
 		touchPositionsInSwipe.Add(Input.mousePosition);
 	}

@@ -125,14 +125,14 @@ public class ExperienceController : MonoBehaviour
 			// At level 1 the level-up animation is not played.
 			if (SaveLoad.savedGame.currentLevel != 1)
 			{
-				float firstTime = _newValue - _prevValue;
-				float secondTime = _upNewValue;
-				float totalTime = firstTime + secondTime;
+				float firstGain = _newValue - _prevValue;
+				float secondGain = _upNewValue;
+				float totalGain = firstGain + secondGain;
 
 				// The half-second is split in proportion to the two fills; gains of 30 and 10 give
 				// 0.375 s and 0.125 s.
-				float firstPart = firstTime/totalTime * .5f;
-				float secondPart = secondTime/totalTime * .5f;
+				float firstPart = firstGain/totalGain * .5f;
+				float secondPart = secondGain/totalGain * .5f;
 				
 				LeanTween.value(_prevValue + diff, _newValue + diff, firstPart)
 					.setOnUpdate((float val) =>

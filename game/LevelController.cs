@@ -102,31 +102,31 @@ public class LevelController : MonoBehaviour {
 		else if(score < 5){ //easy mode
 			// The last level is passed as the one to exclude, so the same generator is not chosen
 			// twice in a row from a list.
-			result = Utils.RandomElemenExcluding<GenerateLevel>(easyLevels, currentLevel);
+			result = Utils.RandomElementExcluding<GenerateLevel>(easyLevels, currentLevel);
 		}
 		else if(score == 5 && game.tutorial.tutorialsToShow["Curved"]){
 			result = Level_TutorialCurved;
 		}
 		else if(score < 10){ //medium mode 
-			result = Utils.RandomElemenExcluding<GenerateLevel>(mediumLevels, currentLevel);
+			result = Utils.RandomElementExcluding<GenerateLevel>(mediumLevels, currentLevel);
 		}
 		else if(score == 12){ //easy mode
-			result = Utils.RandomElemenExcluding<GenerateLevel>(easyLevels, currentLevel);
+			result = Utils.RandomElementExcluding<GenerateLevel>(easyLevels, currentLevel);
 		}
 		else if(score == 18){ //easy mode
-			result = Utils.RandomElemenExcluding<GenerateLevel>(easyLevels, currentLevel);
+			result = Utils.RandomElementExcluding<GenerateLevel>(easyLevels, currentLevel);
 		}
 		else if(score < 30){ //medium and hard mode 
 			// Below 30 points medium and hard are each picked half of the time.
 			if(Random.value < 0.5f){
-				result = Utils.RandomElemenExcluding<GenerateLevel>(mediumLevels, currentLevel);
+				result = Utils.RandomElementExcluding<GenerateLevel>(mediumLevels, currentLevel);
 			}
 			else{
-				result = Utils.RandomElemenExcluding<GenerateLevel>(hardLevels, currentLevel);
+				result = Utils.RandomElementExcluding<GenerateLevel>(hardLevels, currentLevel);
 			}
 		}
 		else{ //hard mode 
-			result = Utils.RandomElemenExcluding<GenerateLevel>(hardLevels, currentLevel); 
+			result = Utils.RandomElementExcluding<GenerateLevel>(hardLevels, currentLevel); 
 		}
 		// Stored so the next call can exclude it and callers can read which level is active.
 		currentLevel = result;

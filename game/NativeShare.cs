@@ -68,10 +68,10 @@ public class NativeShare : MonoBehaviour
     /// </summary>
     public void SaveScreenshot()
     {
-    	StartCoroutine(ScreensotFromScreenshotCamera());
+    	StartCoroutine(ScreenshotFromScreenshotCamera());
     }
 
-    IEnumerator ScreensotFromScreenshotCamera()
+    IEnumerator ScreenshotFromScreenshotCamera()
     {
 		// Capture must wait for end of frame, because ReadPixels reads from the active render
 		// target.

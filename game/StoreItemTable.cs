@@ -45,11 +45,11 @@ public class StoreItemTable : MonoBehaviour {
 
     public void Pressed()
     {
-        int ind = SaveLoad.savedGame.tableStyles[index];
-        Debug.Log("pressed " + ind);
+        int state = SaveLoad.savedGame.tableStyles[index];
+        Debug.Log("pressed " + state);
 
         // Code 2, the selected table, and unlisted codes do nothing on click.
-        switch (ind)
+        switch (state)
         {
             case 1:
                 Choose();

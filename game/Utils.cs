@@ -18,7 +18,7 @@ public static class Utils
         return list[rng.Next(list.Count)];
     }
 
-    public static T RandomElemenExcluding<T>(this IList<T> list, T element)
+    public static T RandomElementExcluding<T>(this IList<T> list, T element)
     {
         // If the element is absent or the list has fewer than two items, any element may come
         // back. A one-item list can return the excluded element.

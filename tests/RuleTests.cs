@@ -250,7 +250,7 @@ public class RuleTests
         Assert.True(Printed("[time] answered"));
         var list = new List<string> { "a", "b", "c" };
         for (int i = 0; i < 30; i++)
-            Assert.NotEqual("b", list.RandomElemenExcluding("b"));
-        Assert.Equal("a", new List<string> { "a" }.RandomElemenExcluding("a"));
+            Assert.NotEqual("b", list.RandomElementExcluding("b"));
+        Assert.Equal("a", new List<string> { "a" }.RandomElementExcluding("a"));
     }
 }
