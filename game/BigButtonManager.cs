@@ -116,8 +116,7 @@ public class BigButtonManager : MonoBehaviour
     {
         
 
-        bool hasVideo = true;
-        hasVideo = Heyzap.HZIncentivizedAd.IsAvailable();
+        bool hasVideo = Heyzap.HZIncentivizedAd.IsAvailable();
         // Shows the video button only on even play counts from 2 up, and only when the previous
         // panel was the game panel.
         if (hasVideo && (game.playCountFromStart % 2 == 0) && (game.playCountFromStart > 1) && game.menu.prevPanel == game.menu.gamePanel)

@@ -248,9 +248,9 @@ public class BowlingBallMoveController: MonoBehaviour
       {
         start,
 
-        t1*1 + temp1,
+        t1 + temp1,
 
-        t2*1 + temp2,
+        t2 + temp2,
 
         b
       };

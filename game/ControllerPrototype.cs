@@ -172,7 +172,6 @@ public class ControllerPrototype : MonoBehaviour {
 						 , antCenter2 + point2
 						 , end};
 
-		float timePercent = 1;
-		LeanTween.move(ball, path, timePercent);
+		LeanTween.move(ball, path, 1f);
 	}
 }

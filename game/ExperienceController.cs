@@ -94,10 +94,6 @@ public class ExperienceController : MonoBehaviour
 
 	void SliderAnim(float _prevValue, float _newValue, float _maxValue, bool _levelUp, float _upNewValue, float _upMaxValue)
 	{
-		
-		int oldValue;
-
-		oldValue = expForLevel[SaveLoad.savedGame.currentLevel];
 
 		// Adds 8.5% headroom to max and value, so empty experience still shows a sliver. Max 40:
 		// diff 3.4, slider max 43.4.

@@ -119,13 +119,11 @@ public class Gift : MonoBehaviour
     private void HideGiftButton()
     {
         giftButton.GetComponent<Animator>().SetTrigger("Hide");
-        float x = giftButton.GetComponent<RectTransform>().localPosition.x;
     }
 
     private void HideGiftForVideoButton()
     {
         giftForVideoButton.GetComponent<Animator>().SetTrigger("Hide");
-        float x = giftButton.GetComponent<RectTransform>().localPosition.x;
     }
 
     private Vector3[] CollectableBezierPath(string source)

@@ -85,7 +85,7 @@ public static class Utils
         var milliseconds = intPart * 1000 + fractPart * 1000 / 0x100000000L;
 
         //**UTC** time
-        var networkDateTime = (new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).AddMilliseconds((long)milliseconds);
+        var networkDateTime = (new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc)).AddMilliseconds(milliseconds);
 
         // The result is in the device's local time zone, not UTC.
         return networkDateTime.ToLocalTime();
