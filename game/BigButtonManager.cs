@@ -11,7 +11,7 @@ public class BigButtonManager : MonoBehaviour
     /// <summary>
     /// One minute in DateTime ticks: 10 ticks per microsecond * 1,000,000 * 60 = 600,000,000.
     /// </summary>
-    static readonly long MINUTE = 10*1000000*60;
+    static readonly long MINUTE = System.TimeSpan.TicksPerMinute;
 
     public GameObject rewardedVideoButton;
     public GameObject rewardedVideoButtonShop;
@@ -79,7 +79,7 @@ public class BigButtonManager : MonoBehaviour
         bool interfaceRating = true;
         // The gacha button needs at least 200 collected and a ball still locked; a new board takes
         // priority over both.
-        bool ballsToOpen = (SaveLoad.savedGame.collected >= 200) && IsLockedBalls ();
+        bool ballsToOpen = (SaveLoad.savedGame.collected >= Config.GACHA_PRICE) && IsLockedBalls ();
         bool newLevel = showNewBoardButton;
 
         if (newLevel)
@@ -281,7 +281,7 @@ public class BigButtonManager : MonoBehaviour
         foreach (int ballStyle in SaveLoad.savedGame.ballStyles)
         {
             // A value of 0 in the saved ballStyles counts as a locked ball.
-            if (ballStyle == 0)
+            if (ballStyle == StyleStatus.LOCKED)
             {
                 return true;
             }

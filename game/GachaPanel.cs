@@ -139,7 +139,7 @@ public class GachaPanel : MonoBehaviour
         foreach(int item in SaveLoad.savedGame.ballStyles)
         {
             // A style value of 0 means locked.
-            if (item == 0)
+            if (item == StyleStatus.LOCKED)
             {
                 return true;
             }
@@ -152,7 +152,7 @@ public class GachaPanel : MonoBehaviour
         List<int> lockedIndexesList = new List<int>();
         for(int i = 0; i < SaveLoad.savedGame.ballStyles.Length; i++)
         {
-			if (SaveLoad.savedGame.ballStyles[i] == 0)
+			if (SaveLoad.savedGame.ballStyles[i] == StyleStatus.LOCKED)
 			{
                 lockedIndexesList.Add(i);
 			}

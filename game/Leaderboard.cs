@@ -25,7 +25,7 @@ public class Leaderboard : MonoBehaviour
         {
             // Posts the saved best score, not the last run, so a low run never lowers the board
             // entry.
-            GameServiceManager.ReportScore(SaveLoad.savedGame.bestScore, "BowlingLeaders", null);
+            GameServiceManager.ReportScore(SaveLoad.savedGame.bestScore, EM_GameServiceConstants.Leaderboard_BowlingLeaders, null);
         }
     }
 

@@ -157,22 +157,22 @@ public class GameState
         {
             if (i == 0)
             {
-                ballStyles[i] = 2;
+                ballStyles[i] = StyleStatus.CHOSEN;
             }
             else if (i == 1)
             {
-                ballStyles[i] = 3;
+                ballStyles[i] = StyleStatus.FACEBOOK;
             }
             else if (i == 2)
             {
-                ballStyles[i] = 6;
+                ballStyles[i] = StyleStatus.INSTAGRAM;
             }
             else if (i == 3) {
-                ballStyles[i] = 4;
+                ballStyles[i] = StyleStatus.TWITTER;
             }
             else
             {
-                ballStyles[i] = 0;
+                ballStyles[i] = StyleStatus.LOCKED;
             }
         }
         tableStyles = new int[36];
@@ -182,19 +182,19 @@ public class GameState
         {
             if (i == 0)
             {
-                tableStyles[i] = 2;
+                tableStyles[i] = StyleStatus.CHOSEN;
             }
             else if (i == 1)
             {
-                tableStyles[i] = 0;
+                tableStyles[i] = StyleStatus.LOCKED;
             }
             else if (i == 2)
             {
-                tableStyles[i] = 0;
+                tableStyles[i] = StyleStatus.LOCKED;
             }
             else
             {
-                tableStyles[i] = 0;
+                tableStyles[i] = StyleStatus.LOCKED;
             }
         }
     }

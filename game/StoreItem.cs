@@ -73,27 +73,27 @@ public class StoreItem : MonoBehaviour {
         // Uses index as last stored; Choose and SetButtonState recompute it from BallView's list.
         switch (SaveLoad.savedGame.ballStyles[index])
         {
-            case 1:
+            case StyleStatus.UNLOCKED:
                 Choose();
                 break;
             // Opening the page is all the unlock asks for. After 0.5 s the item is chosen whatever
             // happens on the page.
-            case 3:
+            case StyleStatus.FACEBOOK:
                 FindObjectOfType<OpenURL>().OpenFacebook();
                 LeanTween.delayedCall(0.5f, () => { Choose(); });
                 break;
-            case 4:
+            case StyleStatus.TWITTER:
                 FindObjectOfType<OpenURL>().OpenTwitter();
                 LeanTween.delayedCall(0.5f, () => { Choose(); });
                 break;
-            case 6:
+            case StyleStatus.INSTAGRAM:
                 FindObjectOfType<OpenURL>().OpenInstagram();
                 LeanTween.delayedCall(0.5f, () => { Choose(); });
                 break;
             // Code 2, the selected ball, and any unlisted code do nothing on click.
-            case 0:
+            case StyleStatus.LOCKED:
                 //locked
-                if (FindObjectOfType<GameplayJuice>().Collected >= 200)
+                if (FindObjectOfType<GameplayJuice>().Collected >= Config.GACHA_PRICE)
                 {
                     FindObjectOfType<MenuController>().ShowGachaPanel();
                 }
@@ -117,8 +117,8 @@ public class StoreItem : MonoBehaviour {
         Debug.Log(SaveLoad.savedGame.ballStyles.Length + " -- " + index);
         // The old item is set to 1 before the new one is set to 2, so exactly one 2 remains even
         // when a second delayed Choose comes for the ball already chosen.
-        SaveLoad.savedGame.ballStyles[SaveLoad.savedGame.currentBallStyle] = 1;
-        SaveLoad.savedGame.ballStyles[index] = 2;
+        SaveLoad.savedGame.ballStyles[SaveLoad.savedGame.currentBallStyle] = StyleStatus.UNLOCKED;
+        SaveLoad.savedGame.ballStyles[index] = StyleStatus.CHOSEN;
         SaveLoad.savedGame.currentBallStyle = index;
         // The save data is updated first so the view refresh reads the new state.
         FindObjectOfType<BallView>().UpdateBallStyles();
@@ -132,7 +132,7 @@ public class StoreItem : MonoBehaviour {
         // Codes without a case, such as 5, leave the previous look and overlays as they were.
         switch (SaveLoad.savedGame.ballStyles[index])
         {
-            case 0:
+            case StyleStatus.LOCKED:
                 //locked
                 textureRend.material.mainTexture = lockedTexture;
                 outlineRend.color = lockedOutline;
@@ -145,7 +145,7 @@ public class StoreItem : MonoBehaviour {
                 _twitter.SetActive(false);
                 _instagram.SetActive(false);
                 break;
-            case 1:
+            case StyleStatus.UNLOCKED:
                 //unlocked & deactive
                 textureRend.material.mainTexture = texture;
                 outlineRend.color = outline;
@@ -158,7 +158,7 @@ public class StoreItem : MonoBehaviour {
                 _twitter.SetActive(false);
                 _instagram.SetActive(false);
                 break;
-            case 2:
+            case StyleStatus.CHOSEN:
                 //unlocked & active
                 textureRend.material.mainTexture = texture;
                 outlineRend.color = outline;
@@ -171,7 +171,7 @@ public class StoreItem : MonoBehaviour {
                 _twitter.SetActive(false);
                 _instagram.SetActive(false);
                 break;
-            case 3:
+            case StyleStatus.FACEBOOK:
                 //facebook like
                 textureRend.material.mainTexture = lockedTexture;
                 outlineRend.color = lockedOutline;
@@ -184,7 +184,7 @@ public class StoreItem : MonoBehaviour {
                 _twitter.SetActive(false);
                 _instagram.SetActive(false);
                 break;
-            case 4:
+            case StyleStatus.TWITTER:
                 //twitter follow
                 textureRend.material.mainTexture = lockedTexture;
                 outlineRend.color = lockedOutline;
@@ -197,7 +197,7 @@ public class StoreItem : MonoBehaviour {
                 _twitter.SetActive(true);
                 _instagram.SetActive(false);
                 break;
-            case 6:
+            case StyleStatus.INSTAGRAM:
                 //instagram follow
                 textureRend.material.mainTexture = lockedTexture;
                 outlineRend.color = lockedOutline;

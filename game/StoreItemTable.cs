@@ -51,10 +51,10 @@ public class StoreItemTable : MonoBehaviour {
         // Code 2, the selected table, and unlisted codes do nothing on click.
         switch (state)
         {
-            case 1:
+            case StyleStatus.UNLOCKED:
                 Choose();
                 break;
-            case 5:
+            case StyleStatus.PREUNLOCKED:
                 //preunlocked
                 particles.transform.parent = transform;
                 particles.transform.localPosition = Vector3.zero;
@@ -63,7 +63,7 @@ public class StoreItemTable : MonoBehaviour {
                 AudioController.instance.PlaySound("new_table");
                 Choose();
                 break;
-            case 0:
+            case StyleStatus.LOCKED:
                 //locked
                 AudioController.instance.PlaySound("store_deny");
                 _lock.transform.Find("LockImage").GetComponent<Animator>().SetTrigger("Deny");
@@ -77,15 +77,15 @@ public class StoreItemTable : MonoBehaviour {
     /// </summary>
     public void Preunlock()
     {
-        SaveLoad.savedGame.tableStyles[index] = 5;
+        SaveLoad.savedGame.tableStyles[index] = StyleStatus.PREUNLOCKED;
     }
 
     public void Choose()
     {
         // The new table is set to 2 before the old one is set to 1. Pressed calls Choose only from
         // codes 1 and 5, never for the current table, so one 2 remains.
-        SaveLoad.savedGame.tableStyles[index] = 2;
-        SaveLoad.savedGame.tableStyles[SaveLoad.savedGame.currentTableStyle] = 1;
+        SaveLoad.savedGame.tableStyles[index] = StyleStatus.CHOSEN;
+        SaveLoad.savedGame.tableStyles[SaveLoad.savedGame.currentTableStyle] = StyleStatus.UNLOCKED;
         SaveLoad.savedGame.currentTableStyle = index;
         FindObjectOfType<TableView>().UbdateStoreTableButtons();
         AudioController.instance.PlaySound("store_choose");
@@ -96,7 +96,7 @@ public class StoreItemTable : MonoBehaviour {
     {
         switch (SaveLoad.savedGame.tableStyles[index])
         {
-            case 0:
+            case StyleStatus.LOCKED:
                 //locked
                 _select.SetActive(false);
                 _lock.SetActive(true);
@@ -118,7 +118,7 @@ public class StoreItemTable : MonoBehaviour {
                         break;
                 }
                 break;
-            case 1:
+            case StyleStatus.UNLOCKED:
                 //unlocked & deactive
                 _select.SetActive(false);
                 _lock.SetActive(false);
@@ -127,7 +127,7 @@ public class StoreItemTable : MonoBehaviour {
                 _preUnlockedLock.SetActive(false);
                 _btnTop.GetComponent<Image>().color = unlockedColor;
                 break;
-            case 2:
+            case StyleStatus.CHOSEN:
                 //unlocked & active
                 _select.SetActive(true);
                 _lock.SetActive(false);
@@ -136,7 +136,7 @@ public class StoreItemTable : MonoBehaviour {
                 _preUnlockedLock.SetActive(false);
                 _btnTop.GetComponent<Image>().color = unlockedColor;
                 break;
-            case 5:
+            case StyleStatus.PREUNLOCKED:
                 _select.SetActive(false);
                 _lock.SetActive(false);
                 _pattern.SetActive(false);

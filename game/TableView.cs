@@ -94,7 +94,7 @@ public class TableView : MonoBehaviour {
         {
             // Only styles still at 0 (LOCKED) that match both subject and price are preunlocked.
             // If several match, lastOpenedTableIndex keeps the last one.
-            if (table.openForWhat == subject && table.price == price && SaveLoad.savedGame.tableStyles[table.index] == 0)
+            if (table.openForWhat == subject && table.price == price && SaveLoad.savedGame.tableStyles[table.index] == StyleStatus.LOCKED)
             {
                 table.Preunlock();
                 bbm.showNewBoardButton = true;
