@@ -327,18 +327,18 @@ public class LevelController : MonoBehaviour {
 		Vector3 posUp = Vector3.up * 3.7f;
 	}
 	private void Level_ClassicTriangle(){
-		// Despite its name, this is a downward shift of 1 or 0.5, not a sign.
-		float verticalSign = Random.value < 0.5f ? -1 : -0.5f;
+		// A downward shift of 1 or 0.5.
+		float verticalShift = Random.value < 0.5f ? -1 : -0.5f;
 		// The lowest pin is the point of the triangle; rows above it widen by 0.5, making 1, 2 and
 		// 3 pins.
-		Vector3 leftTop = Vector3.up *  (2.7f + verticalSign);
-		Vector3 leftDown = Vector3.up *  (3.2f +verticalSign)+ 0.5f * Vector3.right;
+		Vector3 leftTop = Vector3.up *  (2.7f + verticalShift);
+		Vector3 leftDown = Vector3.up *  (3.2f +verticalShift)+ 0.5f * Vector3.right;
 
-		Vector3 rightDown =  Vector3.up *  (3.2f +verticalSign)- 0.5f * Vector3.right;
-		Vector3 rightTop =  Vector3.up *  (3.7f +verticalSign);
+		Vector3 rightDown =  Vector3.up *  (3.2f +verticalShift)- 0.5f * Vector3.right;
+		Vector3 rightTop =  Vector3.up *  (3.7f +verticalShift);
 
-		Vector3 left = Vector3.up *  (3.7f +verticalSign)+ Vector3.right;
-		Vector3 right = Vector3.up *  (3.7f +verticalSign)- Vector3.right;
+		Vector3 left = Vector3.up *  (3.7f +verticalShift)+ Vector3.right;
+		Vector3 right = Vector3.up *  (3.7f +verticalShift)- Vector3.right;
 
 		PlacePin(new Vector3(leftTop.x, leftTop.y, 0));
 		PlacePin(new Vector3(leftDown.x, leftDown.y, 0));
@@ -349,21 +349,21 @@ public class LevelController : MonoBehaviour {
 		PlaceBall();
 	}
 	private void Level_ClassicTriangle10(){
-		float verticalSign = -1f;
+		float verticalShift = -1f;
 		// A fixed shift of 1 down. Rows at 1.7, 2.2, 2.7 and 3.2 hold 1, 2, 3 and 4 pins.
-		Vector3 vertex = Vector3.up *  (2.7f + verticalSign);
-		Vector3 leftTop1 = Vector3.up *  (3.2f +verticalSign)+ 0.3f * Vector3.right;
-		Vector3 leftDown1 = Vector3.up *  (3.2f +verticalSign)- 0.3f * Vector3.right;
+		Vector3 vertex = Vector3.up *  (2.7f + verticalShift);
+		Vector3 leftTop1 = Vector3.up *  (3.2f +verticalShift)+ 0.3f * Vector3.right;
+		Vector3 leftDown1 = Vector3.up *  (3.2f +verticalShift)- 0.3f * Vector3.right;
 
-		Vector3 center1 = Vector3.up *  (3.7f +verticalSign);
-		Vector3 rightDown1 =  Vector3.up *  (3.7f +verticalSign)+ 0.6f * Vector3.right;
-		Vector3 rightTop1 =  Vector3.up *  (3.7f +verticalSign) - 0.6f * Vector3.right;
+		Vector3 center1 = Vector3.up *  (3.7f +verticalShift);
+		Vector3 rightDown1 =  Vector3.up *  (3.7f +verticalShift)+ 0.6f * Vector3.right;
+		Vector3 rightTop1 =  Vector3.up *  (3.7f +verticalShift) - 0.6f * Vector3.right;
 
-		Vector3 left2 = Vector3.up *  (4.2f +verticalSign)+ 0.3f * Vector3.right;
-		Vector3 right2 = Vector3.up *  (4.2f +verticalSign)- 0.3f * Vector3.right;
+		Vector3 left2 = Vector3.up *  (4.2f +verticalShift)+ 0.3f * Vector3.right;
+		Vector3 right2 = Vector3.up *  (4.2f +verticalShift)- 0.3f * Vector3.right;
 
-		Vector3 left = Vector3.up *  (4.2f +verticalSign)+ 0.9f * Vector3.right;
-		Vector3 right = Vector3.up *  (4.2f +verticalSign)- 0.9f * Vector3.right;
+		Vector3 left = Vector3.up *  (4.2f +verticalShift)+ 0.9f * Vector3.right;
+		Vector3 right = Vector3.up *  (4.2f +verticalShift)- 0.9f * Vector3.right;
 
 		PlacePin(new Vector3(vertex.x, vertex.y, 0));
 		PlacePin(new Vector3(leftTop1.x, leftTop1.y, 0));
@@ -465,10 +465,10 @@ public class LevelController : MonoBehaviour {
 		PlaceBall();
 	}
 	private void Level_BorderAndTopPins(){
-		// Despite its name, this holds an x position 0.2 inside the left or right edge.
-		float sign = Random.value < 0.5f ? leftXForPin + 0.2f : rightXForPin - 0.2f;
+		// An x position 0.2 inside the left or right edge.
+		float borderX = Random.value < 0.5f ? leftXForPin + 0.2f : rightXForPin - 0.2f;
 		// The border pin stays within 0.1 of the bottom of the pin area.
-		Vector3 border = Vector3.up * Random.Range(bottomYForPin, bottomYForPin + 0.1f) + Vector3.right * sign;
+		Vector3 border = Vector3.up * Random.Range(bottomYForPin, bottomYForPin + 0.1f) + Vector3.right * borderX;
 		// The second pin lies on x = 0, at least 1.7 above the bottom of the pin area.
 		Vector3 up = Vector3.up * Random.Range(bottomYForPin + 1.7f, topYForPin);
 		PlacePin(border);
